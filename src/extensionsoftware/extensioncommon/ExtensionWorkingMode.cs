@@ -1,0 +1,9 @@
+namespace Codice.Client.Extension
+{
+    public enum ExtensionWorkingMode
+    {
+        TaskOnChangeset,
+        TaskOnBranch,
+        None
+    };
+}

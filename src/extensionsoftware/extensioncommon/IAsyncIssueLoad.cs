@@ -1,0 +1,7 @@
+namespace Codice.Client.Extension
+{
+	public interface IAsyncIssueLoad
+	{
+		void LoadIssues();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Codice.Client.Extension
+{
+	public interface IMultipleWorkingMode
+	{
+		ExtensionWorkingMode GetWorkingMode();
+    }
+}

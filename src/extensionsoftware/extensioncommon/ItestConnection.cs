@@ -1,0 +1,8 @@
+namespace Codice.Client.Extension
+{
+    public interface ITestConnection
+    {
+        void TestConnection(
+            BaseExtensionConfiguration config);
+    }
+}
