@@ -22,7 +22,7 @@ namespace Codice.Client.Extension
         { mCmd = cmd; }
         public virtual ExtensionCapabilities LoadExtension()
         {
-            return ExtensionCapabilities.TaskOnWorkspace |
+            return ExtensionCapabilities.TaskOnBranch |
                 ExtensionCapabilities.TaskOnChangeset;
         }
         public virtual void UnloadExtension() { }
