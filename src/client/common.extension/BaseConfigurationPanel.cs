@@ -360,7 +360,11 @@ namespace Codice.Client.Extension
 
         public virtual BaseExtensionConfiguration GetConfiguration()
         {
-            return new BaseExtensionConfiguration();
+            ValidateFields();
+
+            BaseExtensionConfiguration configuration = new BaseExtensionConfiguration();
+            FillCommonFields(configuration);
+            return configuration;
         }
 
         public virtual void SetConfiguration(BaseExtensionConfiguration configuration)
