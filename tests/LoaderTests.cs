@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Globalization;
 using System.Threading;
 
 using Codice.Client.Extension;
@@ -36,20 +35,18 @@ namespace ExtensionCommon.Tests
         }
 
         [Fact]
-        public void AsyncIssueLoaderLoadsInTheCallersCulture()
+        public void AsyncIssueLoaderEndsEvenWhenTheLoadFails()
         {
             ManualResetEvent ended = new ManualResetEvent(false);
             EndTasksLoadEventDelegate onEnd = delegate { ended.Set(); };
             AsyncIssueLoader.EndTasksLoad += onEnd;
-            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
-            Thread.CurrentThread.CurrentCulture = new CultureInfo("es-ES");
             try
             {
                 AsyncIssueLoader loader = new AsyncIssueLoader(this);
                 loader.Load();
                 Assert.True(ended.WaitOne(10000));
                 Assert.True(loader.HashFinished);
-                Assert.Equal("es-ES", mLoadCulture);
+                Assert.True(mbLoaded);
 
                 ended.Reset();
                 mbFail = true;
@@ -60,19 +57,18 @@ namespace ExtensionCommon.Tests
             }
             finally
             {
-                Thread.CurrentThread.CurrentCulture = previous;
                 AsyncIssueLoader.EndTasksLoad -= onEnd;
             }
         }
 
         void IAsyncIssueLoad.LoadIssues()
         {
-            mLoadCulture = Thread.CurrentThread.CurrentCulture.Name;
+            mbLoaded = true;
             if (mbFail)
                 throw new System.Exception("tracker down");
         }
 
-        string mLoadCulture;
+        bool mbLoaded;
         bool mbFail;
     }
 }

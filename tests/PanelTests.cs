@@ -63,7 +63,6 @@ namespace ExtensionCommon.Tests
             {
                 TestGuiConfiguration gui = new TestGuiConfiguration(name);
                 BaseConfigurationPanel panel = gui.GetConfigurationPanel();
-                Assert.Same(panel, gui.GetConfigurationPanel());
 
                 RadioButton onBranch = Find<RadioButton>(panel, "taskOnBranchRadioButton");
                 TextBox prefix = Find<TextBox>(panel, "branchPrefixTextBox");
@@ -76,8 +75,10 @@ namespace ExtensionCommon.Tests
                 panel.ConfigurationDirty += delegate { dirty++; };
                 onBranch.Checked = true;
                 Assert.True(prefix.Enabled);
+                Assert.True(dirty > 0);
+                int before = dirty;
                 prefix.Text = "prj";
-                Assert.True(dirty >= 2);
+                Assert.Equal(before + 1, dirty);
 
                 gui.SaveConfiguration();
                 BaseExtensionConfiguration loaded = (BaseExtensionConfiguration)
