@@ -60,22 +60,14 @@ namespace Codice.CM.Common
     [Serializable]
     public class CmException : Exception
     {
-        public CmException(string messageId) : base(messageId)
-        {
-            mKeyMessage = messageId;
-        }
+        public CmException(string messageId)
+            : this(messageId, (Exception)null, (object[])null) { }
 
-        public CmException(string messageId, params object[] args) : base(messageId)
-        {
-            mKeyMessage = messageId;
-            mArgs = args;
-        }
+        public CmException(string messageId, params object[] args)
+            : this(messageId, (Exception)null, args) { }
 
         public CmException(string messageId, Exception innerException)
-            : base(messageId, innerException)
-        {
-            mKeyMessage = messageId;
-        }
+            : this(messageId, innerException, (object[])null) { }
 
         public CmException(string messageId, Exception innerException, params object[] args)
             : base(messageId, innerException)
