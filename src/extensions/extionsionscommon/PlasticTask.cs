@@ -42,14 +42,14 @@ namespace Codice.Client.Extension
 
         public override bool Equals(object obj)
         {
-            if (obj is PlasticTask && ((PlasticTask)obj).Id.Equals(Id))
+            if (obj is PlasticTask && string.Equals(((PlasticTask)obj).Id, Id))
                 return true;
 
             return false;
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return Id == null ? 0 : Id.GetHashCode();
         }
         public override string ToString()
         {
