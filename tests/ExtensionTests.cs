@@ -77,6 +77,7 @@ namespace ExtensionCommon.Tests
             cs1.Branch = "/main/scm12";
             PlasticChangeset cs2 = new PlasticChangeset();
             cs2.Id = 42;
+            cs2.Branch = "/main/fix-login";
             PlasticTask linked = new PlasticTask();
             linked.Id = "3";
 

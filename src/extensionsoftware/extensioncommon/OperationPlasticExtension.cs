@@ -72,6 +72,9 @@ namespace Codice.Client.Extension
                     continue;
 
                 string taskId = GetTaskIdForBranch(cmBranchName, changesets[i].Repository);
+                if (taskId == null)
+                    continue;
+
                 LogCheckinOnTask(taskId, changesets[i]);
             }
         }
