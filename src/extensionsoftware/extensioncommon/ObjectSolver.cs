@@ -68,7 +68,7 @@ namespace Codice.Client.Extension
                 val = prop.GetValue(target, null);
             else
             {
-                if (prop.PropertyType.IsArray)
+                if (prop.GetIndexParameters().Length > 0)
                     val = prop.GetValue(target, new object[] { arrayIndex });
                 else
                 {
