@@ -17,6 +17,10 @@ namespace ExtensionCommon.Tests
         }
     }
 
+    public class UnknownMapping : ExtensionFieldMapping
+    {
+    }
+
     public class ConfigTests
     {
         internal static ExtensionFieldMapping Map(string from, string to)
@@ -53,6 +57,10 @@ namespace ExtensionCommon.Tests
                 string saved = File.ReadAllText(path);
                 Assert.Contains("<BranchPrefix>loc</BranchPrefix>", saved);
                 Assert.DoesNotContain("TaskOnChangeset", saved);
+
+                config.FieldMappings = new ExtensionFieldMapping[] { new UnknownMapping() };
+                Assert.ThrowsAny<Exception>(() => ExtensionServices.SaveConfig(name, config));
+                Assert.Equal(saved, File.ReadAllText(path));
 
                 bool bSuccess;
                 BaseExtensionConfiguration loaded = (BaseExtensionConfiguration)ExtensionServices.LoadConfig(

@@ -209,24 +209,28 @@ namespace Codice.Client.Extension
             if (localConfiguration == null)
                 return;
 
+            MemoryStream content = new MemoryStream();
             try
             {
+                XmlSerializer formatter = new XmlSerializer(configuration.GetType());
+                formatter.Serialize(content, localConfiguration);
                 file = new FileStream(
                     configPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-                XmlSerializer formatter = new XmlSerializer(configuration.GetType());
-                formatter.Serialize(file, localConfiguration);
+                content.WriteTo(file);
             }
             catch
             {
-                bDeleteFile = true;
+                // Only a file left half written goes; the caller hears of the failure
+                bDeleteFile = file != null;
+                throw;
             }
             finally
             {
                 if (file != null)
                     file.Close();
+                if (bDeleteFile)
+                    File.Delete(configPath);
             }
-            if (bDeleteFile)
-                File.Delete(configPath);
         }
 
         public static string GetConfigFileName(string configfile)
