@@ -20,6 +20,7 @@ namespace ExtensionCommon.Tests
         public string[] Labels = new string[] { "ui", "open" };
         public ArrayList Notes = new ArrayList(new string[] { "first", "second" });
         public Person Assignee = null;
+        public string[] Versions { get { return new string[] { "4.1", "4.2" }; } }
     }
 
     public class TaskTests
@@ -40,12 +41,13 @@ namespace ExtensionCommon.Tests
         {
             PlasticTask task = MapFields(ConfigTests.Map("Summary", "Title"),
                 ConfigTests.Map("Reporter.Name", "Owner"), ConfigTests.Map("Labels[1]", "Status"),
-                ConfigTests.Map("Notes[0]", "Description"));
+                ConfigTests.Map("Notes[0]", "Description"), ConfigTests.Map("Versions[1]", "RepName"));
 
             Assert.Equal("Crash on save", task.Title);
             Assert.Equal("ana", task.Owner);
             Assert.Equal("open", task.Status);
             Assert.Equal("first", task.Description);
+            Assert.Equal("4.2", task.RepName);
         }
 
         [Fact]
@@ -79,6 +81,10 @@ namespace ExtensionCommon.Tests
             Assert.Equal("12 - Fix & test <now>", task.ToString());
             Assert.True(task.Equals(same));
             Assert.False(task.Equals(other));
+            Assert.False(task.Equals(new PlasticTask()));
+            Hashtable byTask = new Hashtable();
+            byTask[task] = "found";
+            Assert.Equal("found", byTask[same]);
 
             ArrayList tasks = new ArrayList(new object[] { other, null, task });
             tasks.Sort(new PlasticTaskIdComparer());
