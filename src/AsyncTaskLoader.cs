@@ -92,17 +92,17 @@ namespace Codice.Client.Extension
             {
                 ArrayList pendingTasks = new ArrayList();
 
-                string taskId;
+                string branch;
 
-                while((taskId = GetPendingTask()) != null)
+                while((branch = GetPendingTask()) != null)
                 {
                     lock(mTaskCache.SyncRoot)
                     {
-                        if (mTaskCache.ContainsKey(taskId))
+                        if (mTaskCache.ContainsKey(branch))
                             continue;
                     }
 
-                    pendingTasks.Add(taskId);
+                    pendingTasks.Add(branch);
                 }
 
                 Hashtable mapping = mRequestTasksWorker(pendingTasks);

@@ -100,10 +100,9 @@ namespace Codice.Client.Extension
 
         public static Object ConstructObject(Type t)
         {
-            System.Reflection.ConstructorInfo priorPerms =
+            System.Reflection.ConstructorInfo constructor =
                 t.GetConstructor(new Type[] { });
-            Object priorPermsInstance = priorPerms.Invoke(new Object[] { });
-            return priorPermsInstance;
+            return constructor.Invoke(new Object[] { });
         }
 
         static void MergeFields(object initial, object overrides,

@@ -36,12 +36,12 @@ namespace Codice.Client.Extension
             RepositoryInfo currentRepInfo,
             string changesetspec)
         {
-            IList _idlist = mCmd.GetTaskList(currentWkInfo, currentRepInfo,
+            IList taskList = mCmd.GetTaskList(currentWkInfo, currentRepInfo,
                 changesetspec, GetAttributePreffix());
-            if (_idlist == null)
+            if (taskList == null)
                 return new int[0];
             ArrayList idlist = new ArrayList();
-            foreach (string item in _idlist)
+            foreach (string item in taskList)
             {
                 try
                 {
@@ -59,9 +59,8 @@ namespace Codice.Client.Extension
         {
             int[] TaskIds = GetTaskIdsForChangeset(
                 currentWkInfo, currentRepInfo, changesetspec);
-            PlasticTask[] Tasks = LoadTask(GetStringsFromIds(TaskIds),
+            return LoadTask(GetStringsFromIds(TaskIds),
                 currentRepInfo.Name);
-            return Tasks;
         }
 
         public virtual string GetTaskIdForBranch(
@@ -144,7 +143,7 @@ namespace Codice.Client.Extension
         {
             string[] return_ids = new string[ids.Length];
             for (int i = 0; i < ids.Length; i++)
-                return_ids[i] = "" + ids[i] + "";
+                return_ids[i] = ids[i].ToString();
             return return_ids;
         }
         int ConvertStringToInt(string id)

@@ -102,12 +102,12 @@ namespace Codice.Client.Extension
             if (configPath == null || !File.Exists(configPath))
                 return null;
 
-            StreamReader sw = null;
+            StreamReader reader = null;
             try
             {
                 // Read configuration from the file
-                sw = new StreamReader(configPath);
-                return DeserializeConfig(type, sw);
+                reader = new StreamReader(configPath);
+                return DeserializeConfig(type, reader);
             }
             catch
             {
@@ -115,16 +115,15 @@ namespace Codice.Client.Extension
             }
             finally
             {
-                if (sw != null)
-                    sw.Close();
+                if (reader != null)
+                    reader.Close();
             }
         }
 
         static Object DeserializeConfig(Type configType, TextReader reader)
         {
             XmlSerializer ser = new XmlSerializer(configType);
-            Object returnValue = ser.Deserialize(reader);
-            return returnValue;
+            return ser.Deserialize(reader);
         }
 
         public static Object LoadConfig(string configfile, Type type)
@@ -269,9 +268,9 @@ namespace Codice.Client.Extension
             }
             catch
             {
-                string configFilePath = type.Assembly.Location;
+                string assemblyPath = type.Assembly.Location;
 
-                string assemblyName = Path.GetFileName(configFilePath);
+                string assemblyName = Path.GetFileName(assemblyPath);
 
                 string currentAssemblyForConfigFile = Path.Combine(
                     AssemblyLocation.GetAssemblyDirectory(
@@ -289,11 +288,11 @@ namespace Codice.Client.Extension
 
         static string GetConfigFileNameFromAssemblyIfExists(string configfile)
         {
-            string assemblyConfig = AssemblyLocation.GetAssemblyDirectory(
+            string assemblyDirectory = AssemblyLocation.GetAssemblyDirectory(
                 System.Reflection.Assembly.GetExecutingAssembly());
 
             string configPath = Path.Combine(
-                assemblyConfig,
+                assemblyDirectory,
                 configfile);
 
             if (!File.Exists(configPath))

@@ -47,8 +47,7 @@ namespace Codice.Client.Extension
             if (changesets == null || changesets.Length == 0 || linkedTasks == null)
                 return;
 
-            IList taskIds = null;
-            taskIds = ExtensionServices.GetTaskIds(linkedTasks);
+            IList taskIds = ExtensionServices.GetTaskIds(linkedTasks);
 
             if (taskIds == null)
                 return;
